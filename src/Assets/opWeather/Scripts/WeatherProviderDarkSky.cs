@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.opWeather.Scripts
+{
+  class WeatherProviderDarkSky
+  {
+  }
+}

@@ -1,0 +1,9 @@
+using Assets.opWeather.Scripts;
+using UnityEngine;
+
+namespace Assets.opWeather.Scripts
+{
+  class WeatherProviderYahoo
+  {
+  }
+}

@@ -1,0 +1,5 @@
+public enum DayTypes
+  {
+    Day,
+    Night,
+  }
