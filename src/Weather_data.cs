@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 // This script includes C# data structure class data models for the weather service's JSON format
 // Note that marking a class as [Serializable] allows Unity's JSON utility to import it correctly.
