@@ -99,7 +99,7 @@ public class Scene
     return screen.ToString();
   }
 
-  static IEnumerable<T> Fields<T>(object behaviour) =>
+  public static IEnumerable<T> Fields<T>(object behaviour) =>
     behaviour.GetType().GetFields().Where(f => f.FieldType == typeof(T)).Select(f => (T)f.GetValue(behaviour));
 
   // Example <forecast URL> <latitude> <longitude>

@@ -38,7 +38,7 @@ public class Tests
   }
 
   static string[] Active(WeatherWidget widget) =>
-    typeof(WeatherWidget).GetFields().Where(f => f.FieldType == typeof(GameObject)).Select(f => (GameObject)f.GetValue(widget)).Where(o => o.activeSelf).Select(o => o.name).ToArray();
+    Scene.Fields<GameObject>(widget).Where(o => o.activeSelf).Select(o => o.name).ToArray();
 
   static DateTime Local(JToken unixtime) => DateTimeOffset.FromUnixTimeSeconds((long)unixtime).LocalDateTime;
 
