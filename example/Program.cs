@@ -14,7 +14,6 @@ public class Scene
 {
   public readonly Engine engine = new Engine();
   public readonly WeatherController controller;
-  public readonly opWeatherNotifications notifications;
   public readonly Purchaser purchaser;
 
   public Scene(string forecastUrl)
@@ -28,7 +27,7 @@ public class Scene
     controller.forecastWidgets = Enumerable.Range(0, 7).Select(i => Make<WeatherWidget>("forecastWidget" + i)).ToList();
     controller.altForecastWidgets = Enumerable.Range(0, 7).Select(i => Make<WeatherWidget>("altForecastWidget" + i)).ToList();
     controller.plantPlots = new List<PlantPlot> { Make<PlantPlot>("plantPlot") };
-    notifications = Make<opWeatherNotifications>("opWeatherNotifications");
+    Make<opWeatherNotifications>("opWeatherNotifications");
     purchaser = Make<Purchaser>("Purchaser");
   }
 
