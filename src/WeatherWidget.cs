@@ -343,13 +343,13 @@ public class WeatherWidget : AnimationWidget {
     {
       if (daytype == DayTypes.Day)
       {
-        showWidget(widgetPartlyCloudyDay);
-        showScene(scenePartlyCloudyDay);
+        showWidget(widgetColdDay);
+        showScene(sceneColdDay);
       }
       else if (daytype == DayTypes.Night)
       {
-        showWidget(widgetPartlyCloudyNight);
-        showScene(scenePartlyCloudyNight);
+        showWidget(widgetColdNight);
+        showScene(sceneColdNight);
       }
       animateCharacter(animationCold);
     }

@@ -160,7 +160,7 @@ public class Tests
     controller.onWeatherTest(WeatherTypes.ClearCold, DayTypes.Day, 20, 5);
     Assert.Equal("20", controller.plantPlots[0].conditionsTemp.text);
     Assert.Equal("5", controller.mainWidget.conditionsWind.text);
-    Assert.Equal(new[] { "widgetPartlyCloudyDay", "scenePartlyCloudyDay" }, Active(controller.currentConditionsWidget));
+    Assert.Equal(new[] { "widgetColdDay", "sceneColdDay" }, Active(controller.currentConditionsWidget));
     Assert.Equal("animationCold", controller.mainWidget.conditionsAnimator.playing);
   }
 
