@@ -192,6 +192,7 @@ public class Tests
   [InlineData("clear-night", "widgetClearDay")]
   [InlineData("rain", "widgetRain")]
   [InlineData("sleet", "widgetSnow")]
+  [InlineData("snow", "widgetSnow")]
   [InlineData("cloudy", "widgetCloudy")]
   [InlineData("partly-cloudy-day", "widgetPartlyCloudyDay")]
   [InlineData("partly-cloudy-night", "widgetPartlyCloudyDay")]
