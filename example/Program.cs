@@ -69,9 +69,6 @@ public class Scene
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words[0] == "pause" || words[0] == "resume")
     {
-      // the device takes a new fix as the app comes back
-      if (words[0] == "resume")
-        Input.location.SetFix(Input.location.lastData.latitude, Input.location.lastData.longitude);
       engine.Pause(words[0] == "pause");
       return;
     }

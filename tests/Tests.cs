@@ -141,6 +141,12 @@ public class Tests
     Assert.True(scene.controller.currentConditionsScreen.activeSelf);
     Assert.False(scene.controller.menuPanel.activeSelf);
     Assert.False(scene.controller.currentConditionsLoading.activeSelf);
+
+    // a failed request stops the loading
+    scene.controller.forecastUrl = "http://127.0.0.1:" + port + "/missing/";
+    scene.Press("RefreshWeather");
+    scene.Run();
+    Assert.False(scene.controller.currentConditionsLoading.activeSelf);
   }
 
   [Fact]
